@@ -157,13 +157,20 @@ public class InGameView : ViewBase
 		{
 			endDialog.SetActive(true);
 			endDialog.GetComponentInChildren<Text>().text = logic.activeState == GameState.TankFull ? Localization.GetText("TankFull") : Localization.GetText("TimeUp");
+			Invoke("ToResults", 3.0f);
 		}
 
 		if (logic.activeState == GameState.TimeIsUp)
 		{
 			endDialog.SetActive(true);
 			endDialog.GetComponentInChildren<Text>().text = logic.activeState == GameState.TankFull ? Localization.GetText("TankFull") : Localization.GetText("TimeUp");
+			Invoke("ToResults", 3.0f);
 		}
+	}
+
+	private void ToResults()
+	{
+		logic.ChangeState(GameState.Results);
 	}
 
 	private void Create()
