@@ -104,7 +104,6 @@ namespace UnityEngine
     {
         static readonly System.Random random = new System.Random();
         public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
-        public static int Range(int min, int max) => random.Next(min, max);
     }
 
     [AttributeUsage(AttributeTargets.Field)]

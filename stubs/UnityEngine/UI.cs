@@ -14,7 +14,6 @@ namespace UnityEngine.Events
     {
         protected readonly List<Delegate> calls = new List<Delegate>();
 
-        public void RemoveAllListeners() => calls.Clear();
         protected void Remove(Delegate call) => calls.RemoveAll(c => c.Equals(call));
 
         /// <summary>A fresh event for a clone; listeners whose target lies inside the clone's original are rebound to its counterpart.</summary>
