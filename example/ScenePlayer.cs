@@ -31,10 +31,12 @@ public class ScenePlayer
     string Execute(string[] words)
     {
         string command = words[0];
-        if (command == "back" || command == "show")
+        if (command == "back" || command == "show" || command == "pause" || command == "resume")
         {
             if (command == "back")
                 EngineHost.Back();
+            else if (command != "show")
+                EngineHost.Pause(command == "pause");
             EngineHost.RunFrames(1);
             return null;
         }

@@ -105,6 +105,17 @@ public class ScoreTests : SceneTest
     }
 
     [Fact]
+    public void ComingBackSignedOutRetriesTheSignIn()
+    {
+        Assert.Contains("Label: Authentication failed,", Run("show"));
+        Assert.Contains("Label: Authentication failed,", Run("click OkButton", "pause", "resume"));
+        Run("pause");
+        System.Environment.SetEnvironmentVariable("PLAYGAMES_USER", "alice");
+        Assert.DoesNotContain("Authentication failed", Run("resume"));
+        Assert.True(Leaderboards.IsAuthenticated());
+    }
+
+    [Fact]
     public void ScoreListKeepsTheTenBestInOrderAndReplacesByPosition()
     {
         var list = new ScoreList(ScenarioInfo.ScenarioId.Scenario2);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's player loop and services (life cycle, coroutines, Invoke,
 // Instantiate, Time, Input, Application, Screen, Debug, PlayerPrefs), with EngineHost as the
-// host's side: load a scene, run frames, click, press, back key, unload. Not the engine itself.
+// host's side: load a scene, run frames, click, press, back key, pause and resume, unload. Not
+// the engine itself.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,6 +55,13 @@ namespace UnityEngine
         {
             foreach (var handler in target.GetComponents<IPointerUpHandler>())
                 Engine.Guard(() => handler.OnPointerUp(new PointerEventData()));
+        }
+
+        /// <summary>Sends OnApplicationPause to the live, enabled behaviours: true as the app goes to the background, false as it comes back.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (var b in Engine.Live().Where(b => b.enabledNow && !b.destroyed))
+                Engine.Call(b, "OnApplicationPause", paused);
         }
 
         /// <summary>The back key counts as pressed during the next frame.</summary>
@@ -160,20 +168,21 @@ namespace UnityEngine
                 routines.RemoveAll(r => r.owner == b);
         }
 
-        static MethodInfo Find(Type type, string name)
+        /// <summary>Each message is always sent with the same parameter types.</summary>
+        static MethodInfo Find(Type type, string name, Type[] parameters)
         {
             if (methods.TryGetValue((type, name), out var found))
                 return found;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameters, null);
             return methods[(type, name)] = found;
         }
 
-        internal static void Call(MonoBehaviour b, string name)
+        internal static void Call(MonoBehaviour b, string name, params object[] args)
         {
-            MethodInfo m = Find(b.GetType(), name);
+            MethodInfo m = Find(b.GetType(), name, args.Select(a => a.GetType()).ToArray());
             if (m != null)
-                Guard(() => m.Invoke(b, null));
+                Guard(() => m.Invoke(b, args));
         }
 
         /// <summary>As in Unity, an exception in a script is logged and the loop goes on.</summary>
@@ -197,12 +206,15 @@ namespace UnityEngine
                     yield return d;
         }
 
+        /// <summary>The behaviours on active objects, in hierarchy order.</summary>
+        internal static MonoBehaviour[] Live() => roots.ToArray().SelectMany(Walk).Where(g => g.activeInHierarchy)
+            .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
+
         internal static void Frame()
         {
             frame++;
             time += EngineHost.DeltaTime;
-            var live = roots.ToArray().SelectMany(Walk).Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
+            var live = Live();
             foreach (var b in live)
             {
                 if (b.enabledNow && !b.started && !b.destroyed)
