@@ -20,6 +20,7 @@ public abstract class SceneTest : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         Environment.SetEnvironmentVariable("PLAYGAMES_USER", null);
+        Environment.SetEnvironmentVariable("PLAYGAMES_PRIVATE", null);
     }
 
     /// <summary>Runs the commands, starting the game first if it isn't running, and returns the last screen.</summary>

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -43,19 +44,24 @@ public class StartTests : SceneTest
     }
 
     [Fact]
-    public void MessageWaitsForOkAndNoticeSlidesInAndOut()
+    public void MessageWaitsForOkAndAPrivateProfileGetsANotice()
     {
         Run("click OkButton");
         MessageView.ShowMessage("Hello", true);
         Assert.Contains("Label: Hello\n[OkButton]\n", Run("show"));
         Assert.DoesNotContain("Hello", Run("click OkButton"));
 
-        NotificationView.ShowMessage("Note");
+        GameSettings.instance.EnableGlobalLeaderboards(true);
+        Environment.SetEnvironmentVariable("PLAYGAMES_PRIVATE", "yes");
+        Restart("alice");
+        Run("show");
+        Leaderboards.ReportScore(1, 5000, sent => Assert.True(sent));
+        string screen = Run("click HighscoreButton");
+        Assert.Contains("TitleText: HIGH SCORES\n[ContinueButton]\n[ContactsButton]\nLabel: Your points won't show", screen);
         var box = Get<NotificationView>("NotificationView").box;
-        Assert.Equal(0f, box.anchoredPosition.y);
-        Assert.Contains("Label: Note", Run("wait 1"));
+        Assert.DoesNotContain("alice", Run("wait 1"));
         Assert.InRange(box.anchoredPosition.y, -150f, -149f);
-        Assert.DoesNotContain("Note", Run("wait 2.5"));
+        Assert.DoesNotContain("Your points", Run("wait 2.5"));
         Assert.True(box.anchoredPosition.y > -1f);
     }
 

@@ -1,7 +1,8 @@
 // Stand-in for the Play Games plugin (GooglePlayGames, GooglePlayGames.BasicApi): a sign-in and
 // leaderboard service, not rebuilt. Sign-in takes the user that PLAYGAMES_USER names and fails
-// when it is unset; the boards are kept in playgames.txt in the data folder (GAME_DATA_DIR), so
-// rounds played as different users meet on one board. Time and user scopes are not told apart.
+// when it is unset; PLAYGAMES_PRIVATE set makes that user's profile private. The boards are kept
+// in playgames.txt in the data folder (GAME_DATA_DIR), so rounds played as different users meet
+// on one board. Time and user scopes are not told apart.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,40 +47,52 @@ namespace GooglePlayGames
                 callback(false);
                 return;
             }
-            var scores = Boards.Read();
+            var boards = Boards.Read();
             var key = (board, user.id);
-            if (!scores.TryGetValue(key, out long best) || score > best)
-                scores[key] = score;
-            Boards.Write(scores);
+            if (!boards.scores.TryGetValue(key, out long best) || score > best)
+                boards.scores[key] = score;
+            boards.Write();
             callback(true);
         }
 
         public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
         {
-            var known = new HashSet<string>(Boards.Read().Keys.Select(k => k.user)) { user.id };
+            var known = new HashSet<string>(Boards.Read().scores.Keys.Select(k => k.user)) { user.id };
             callback(userIDs.Where(known.Contains).Select(id => (IUserProfile)new Profile(id)).ToArray());
         }
 
         public void ShowLeaderboardUI()
         {
-            foreach (var entry in Boards.Read().OrderBy(e => e.Key.board).ThenByDescending(e => e.Value))
+            foreach (var entry in Boards.Read().scores.OrderBy(e => e.Key.board).ThenByDescending(e => e.Value))
                 Console.WriteLine(entry.Key.board + " " + entry.Key.user + " " + entry.Value);
         }
     }
 
-    static class Boards
+    /// <summary>Each user's best score on each board, and on lines of their own the users whose profile is private.</summary>
+    class Boards
     {
         static string Path => PlayerPrefs.DataFile("playgames.txt");
 
-        public static Dictionary<(string board, string user), long> Read() =>
-            !File.Exists(Path) ? new Dictionary<(string, string), long>() : File.ReadAllLines(Path)
-                .Select(line => line.Split('\t')).Where(p => p.Length == 3)
-                .ToDictionary(p => (p[0], p[1]), p => long.Parse(p[2]));
+        public readonly Dictionary<(string board, string user), long> scores = new Dictionary<(string, string), long>();
+        public readonly HashSet<string> hidden = new HashSet<string>();
 
-        public static void Write(Dictionary<(string board, string user), long> scores)
+        public static Boards Read()
+        {
+            var boards = new Boards();
+            foreach (var p in File.Exists(Path) ? File.ReadAllLines(Path).Select(line => line.Split('\t')) : new string[0][])
+            {
+                if (p.Length == 3)
+                    boards.scores[(p[0], p[1])] = long.Parse(p[2]);
+                else if (p.Length == 2 && p[0] == "private")
+                    boards.hidden.Add(p[1]);
+            }
+            return boards;
+        }
+
+        public void Write()
         {
             Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(Path)));
-            File.WriteAllLines(Path, scores.Select(e => e.Key.board + "\t" + e.Key.user + "\t" + e.Value));
+            File.WriteAllLines(Path, scores.Select(e => e.Key.board + "\t" + e.Key.user + "\t" + e.Value).Concat(hidden.Select(u => "private\t" + u)));
         }
     }
 
@@ -100,6 +113,10 @@ namespace GooglePlayGames
         {
             id = Environment.GetEnvironmentVariable("PLAYGAMES_USER") ?? "";
             authenticated = id.Length > 0;
+            var boards = Boards.Read();
+            bool hide = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PLAYGAMES_PRIVATE"));
+            if (authenticated && (hide ? boards.hidden.Add(id) : boards.hidden.Remove(id)))
+                boards.Write();
             callback(authenticated);
         }
     }
@@ -124,7 +141,10 @@ namespace GooglePlayGames
         public IScore[] scores { get; private set; } = new IScore[0];
         public IScore localUserScore { get; private set; }
 
-        /// <summary>Fills scores for the range, best first with ranks, and the local user's own score (rank and value 0 when there is none).</summary>
+        /// <summary>
+        /// Fills scores for the range, best first with ranks and without private profiles, and the
+        /// local user's own score (rank 0 when it isn't listed, value 0 when there is none).
+        /// </summary>
         public void LoadScores(Action<bool> callback)
         {
             if (!user.authenticated)
@@ -132,10 +152,12 @@ namespace GooglePlayGames
                 callback(false);
                 return;
             }
-            var all = Boards.Read().Where(e => e.Key.board == id).OrderByDescending(e => e.Value)
+            var boards = Boards.Read();
+            var all = boards.scores.Where(e => e.Key.board == id && !boards.hidden.Contains(e.Key.user)).OrderByDescending(e => e.Value)
                 .Select((e, i) => new Score { userID = e.Key.user, value = e.Value, rank = i + 1 }).ToList();
             scores = all.Skip(range.from - 1).Take(range.count).ToArray();
-            localUserScore = all.FirstOrDefault(s => s.userID == user.id) ?? new Score { userID = user.id };
+            boards.scores.TryGetValue((id, user.id), out long best);
+            localUserScore = all.FirstOrDefault(s => s.userID == user.id) ?? new Score { userID = user.id, value = best };
             callback(true);
         }
     }
