@@ -11,7 +11,8 @@ public class BlendingTests : SceneTest
         Assert.Equal(3, Count(screen, "[PhoneSiloPrefab(Clone)]"));
         Assert.Contains("Header: Isomerate (#0FFFB3)\nAmount: 0 bbl\n", screen);
         Assert.Contains("ProductName: US RFG REGULAR", screen);
-        Assert.Contains("AkiTarget: > 85.63\nRvpTarget: < 61.20\n", screen);
+        Assert.Contains("AkiTarget: > 85.63\n[RvpValue]\nHeaderText: RVP\nValueText: 0.00 (green)\nRvpTarget: < 61.20\n[SulfurValue]", screen);
+        Assert.DoesNotContain("OxygenTarget", screen);
         Assert.Contains("AttributeAKI: AKI (#00CCED)", screen);
         Assert.Contains("[StartGame]\n[TutorialButton]\n", screen);
 
