@@ -10,7 +10,7 @@ public class LayoutFitToParent : MonoBehaviour
 
 	private void Start()
 	{
-		this.parent = GetComponentInParent<RectTransform>();
+		this.parent = transform.parent as RectTransform;
 		this.element = GetComponent<LayoutElement>();
 	}
 

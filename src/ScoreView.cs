@@ -180,6 +180,8 @@ public class ScoreView : ViewBase
 				// Preloads the player's global best at round start, so the end of the round can
 				// skip uploading a score that cannot improve it.
 				lbLoadFailed = false;
+				// Until the preload returns, the best is unknown and any result beats it.
+				playerBestScore = -10000000;
 
 				ScenarioInfo scenario = GetActiveScenario();
 				Leaderboards.LoadLeaderboardScores((int)scenario.Id, false, (result, scores, ownRank) =>
@@ -193,8 +195,8 @@ public class ScoreView : ViewBase
 						highscores = scores;
 						playerRank = ownRank;
 
-						// Sentinel below any real score, so any result beats it when the own rank
-						// falls outside the returned page.
+						// Sentinel below any real score, so any result beats it when there is no own
+						// rank; beyond the returned page the last row holds the player's own score.
 						playerBestScore = -10000000;
 						int index = ownRank - 1;
 						if (index < scores.Length && index >= 0)
@@ -301,9 +303,9 @@ public class ScoreView : ViewBase
 			{
 				if (!success)
 				{
-					// When the player has already reached the Highscore screen the error shows
+					// When this view is already open on Results or Highscore the error shows
 					// now; otherwise OnEnable shows it later.
-					if (GameLogic.Instance.activeState == GameState.Highscore)
+					if (GameLogic.Instance.activeState == GameState.Highscore || GameLogic.Instance.activeState == GameState.Results)
 						MessageView.ShowMessage("Error occurred while trying to submit score to\nglobal leaderboards.\nCheck internet connection and try again.", true);
 					else
 						scoreSubmitFailed = true;

@@ -82,6 +82,9 @@ public class StartTests : SceneTest
         var element = Get<LayoutElement>("TutorialImage");
         Assert.Equal(Screen.width, element.minWidth);
         Assert.Equal(Screen.height, element.minHeight);
+        Get<RectTransform>("TutorialImage").sizeDelta = new Vector2(-40f, -40f);
+        Run("show");
+        Assert.Equal(Screen.width, element.minWidth);
 
         Run("click SkipButton");
         float[] anchors = { 1f / 6, 0.5f, 5f / 6 };
