@@ -37,8 +37,8 @@ public class InGameView : ViewBase
 	/// Seconds left at which the looping countdown sound starts; set to -1 once it plays so it
 	/// starts only once per game, and restored by Clear.
 	/// </summary>
-	private const float DefaultAudioWarningLImit = 11.0f;
-	private float audioWarningLImit = 11.0f;
+	private const float DefaultAudioWarningLimit = 11.0f;
+	private float audioWarningLimit = DefaultAudioWarningLimit;
 	/// <summary>
 	/// Count of held component buttons; when it returns to zero every liquid sound is stopped, so
 	/// each press must be matched by a release.
@@ -237,9 +237,9 @@ public class InGameView : ViewBase
 		}
 
 		// Audio warning
-		if (logic.ActiveGame.TimeLeft <= audioWarningLImit)
+		if (logic.ActiveGame.TimeLeft <= audioWarningLimit)
 		{
-			audioWarningLImit = -1;
+			audioWarningLimit = -1;
 			AudioPlayer.Play(Sound.TimeLimit, true, 1.0f, 1.0f);
 		}
 	}
@@ -476,6 +476,6 @@ public class InGameView : ViewBase
 		}
 
 		this.silos.Clear();
-		this.audioWarningLImit = DefaultAudioWarningLImit;
+		this.audioWarningLimit = DefaultAudioWarningLimit;
 	}
 }
