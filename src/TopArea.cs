@@ -37,7 +37,7 @@ public class TopArea : MonoBehaviour
 	public void SetProduct(BlendingProduct product)
 	{
 		int lineCount = 0;
-		int colorIndex = 10;
+		int colorIndex = (int)ColorId.Line1;
 
 		if (product.Info.Attributes.AntiKnockingIndex > 0.001f)
 		{
