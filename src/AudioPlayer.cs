@@ -59,8 +59,7 @@ public class AudioPlayer : MonoBehaviour
     {
         if (instance != null)
         {
-            int id = instance.PlayPrivate(sound, AudioGroup.Level, looping, volume, pitch);
-            return id;
+            return instance.PlayPrivate(sound, AudioGroup.Level, looping, volume, pitch);
         }
         else
             return -1;

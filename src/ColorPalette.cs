@@ -58,7 +58,6 @@ public class ColorPalette
         byte b = Byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
         byte a = Byte.Parse(hex.Substring(6, 2), System.Globalization.NumberStyles.HexNumber);
 
-        Color32 output = new Color32(r, g, b, a);
-        return output;
+        return new Color32(r, g, b, a);
     }
 }

@@ -8,15 +8,13 @@ public class EnablePlayGames : MonoBehaviour {
     /// number; slot 0 is empty so ids line up with one-based scenario numbers.
     /// </summary>
     public static string[] Enable() {
-        string[] result = null;
-        
         GooglePlayGames.BasicApi.PlayGamesClientConfiguration config = new
             GooglePlayGames.BasicApi.PlayGamesClientConfiguration.Builder().Build();
         GooglePlayGames.PlayGamesPlatform.InitializeInstance(config);
         GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
         GooglePlayGames.PlayGamesPlatform.Activate();
         // Entry order must match scenario numbering, since callers index this array directly.
-        result = new string[] {
+        return new string[] {
             string.Empty, // Dummy input for index offsetting
             "LEADERBOARD_ID_SCENARIO_1",
             "LEADERBOARD_ID_SCENARIO_2",
@@ -28,7 +26,5 @@ public class EnablePlayGames : MonoBehaviour {
             "LEADERBOARD_ID_SCENARIO_8",
             "LEADERBOARD_ID_SCENARIO_9"
         };
-
-        return result;
     }
 }

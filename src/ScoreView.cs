@@ -356,7 +356,6 @@ public class ScoreView : ViewBase
 	{
 		yield return new WaitForSeconds(delay);
 
-		float totalTime = time;
 		float timeLeft = time;
 
 		Vector3 scale = Vector3.zero;
@@ -367,7 +366,7 @@ public class ScoreView : ViewBase
 			timeLeft -= Time.deltaTime;
 
 			// t goes from 0 to 1 over the duration; with time 0.5 and 0.2 s left, t is 0.6.
-			float t = 1f - timeLeft / totalTime;
+			float t = 1f - timeLeft / time;
 			float val = Mathf.SmoothStep(0f, 1f, t);
 
 			scale.Set(val, val, val);

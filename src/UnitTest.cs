@@ -12,7 +12,7 @@ public static class UnitTest {
     public static bool RunTests() {
         // The inverted return is kept by negating each test; short-circuit evaluation stops at the
         // first failing scenario, so later scenarios are not run or logged once one fails.
-        bool result = (
+        return (
             !TestScenario1() ||
             !TestScenario2() ||
             !TestScenario3() ||
@@ -23,7 +23,6 @@ public static class UnitTest {
             !TestScenario8() ||
             !TestScenario9()
         );
-        return result;
     }
 
     /// <summary>
