@@ -123,7 +123,7 @@ public class AudioPlayer : MonoBehaviour
     private int PlayPrivate(Sound sound, AudioGroup group, bool looping, float volume, float pitch)
     {
         int id = -1;
-        AudioSource src = SetupAudiosource(out id, sound, group, looping, volume, pitch);
+        AudioSource src = SetupAudioSource(out id, sound, group, looping, volume, pitch);
 
         if (src)
             src.Play();
@@ -153,7 +153,7 @@ public class AudioPlayer : MonoBehaviour
         playingMusic = musicObj;
     }
 
-    private AudioSource SetupAudiosource(out int id, Sound soundType, AudioGroup group, bool looping, float volume, float pitch)
+    private AudioSource SetupAudioSource(out int id, Sound soundType, AudioGroup group, bool looping, float volume, float pitch)
     {
         id = -1;
 
@@ -191,35 +191,35 @@ public class AudioPlayer : MonoBehaviour
 
     private void StopPrivate(Sound soundType, int numInstances)
     {
-        int i = 0;
-        int iter = 0;
+        int stopped = 0;
+        int index = 0;
         // The index only advances when nothing is removed, because RemoveAt shifts the next item
         // into the current slot.
-        while(iter < playingSounds.Count)
+        while(index < playingSounds.Count)
         {
-            var obj = playingSounds[iter];
+            var obj = playingSounds[index];
 
             // Destroyed objects compare equal to null in Unity and are pruned here.
             if (obj == null)
             {
-                playingSounds.RemoveAt(iter);
+                playingSounds.RemoveAt(index);
             }
             else if (obj.GetComponent<AudioSource>().clip == GetSoundClip(soundType))
             {
                 obj.GetComponent<AudioSource>().Stop();
                 idToSoundInstances.Remove(obj.GetComponent<AudioSource>().GetInstanceID());
-                playingSounds.RemoveAt(iter);
+                playingSounds.RemoveAt(index);
                 Destroy(obj);
-                ++i;
+                ++stopped;
 
                 // The count includes stopped but still-pooled objects with this clip, not just
                 // audible ones.
-                if (numInstances > 0 && i >= numInstances)
+                if (numInstances > 0 && stopped >= numInstances)
                     break;
             }
             else
             {
-                iter++;
+                index++;
             }
         }
 

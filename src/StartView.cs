@@ -34,7 +34,7 @@ public class StartView : ViewBase
 			});
 
 		rightButton.onClick.AddListener(OnNextLevel);
-		leftButton.onClick.AddListener(OnLastLevel);
+		leftButton.onClick.AddListener(OnPreviousLevel);
 
 		UpdateLevelInfo();
 	}
@@ -69,7 +69,7 @@ public class StartView : ViewBase
 		UpdateLevelInfo();
 	}
 
-	private void OnLastLevel()
+	private void OnPreviousLevel()
 	{
 		logic.LevelIndex -= 1;
 		if (logic.LevelIndex <= 0)
