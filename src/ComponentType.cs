@@ -19,6 +19,6 @@ public enum ComponentType
 
 	//Products
 	UsRegularConventional = 1000,
-	UsRfgRegural = 1001,
+	UsRfgRegular = 1001,
 	UsRfgPremium = 1002
 }

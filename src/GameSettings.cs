@@ -29,7 +29,7 @@ public class GameSettings
             Product(ComponentType.UsRegularConventional, 82.90031f, 84.62056f, 53.30858f, 0.0f, 53.66225f, 27.407768f, 16.80937f, 1.0725077f),
             Toluene, LightStraightRun, LightFCC),
         new ScenarioInfo(ScenarioInfo.ScenarioId.Scenario2, ScenarioInfo.DifficultyLevel.Easy, 60.0f, 20000.0f, 394811.3f,
-            Product(ComponentType.UsRfgRegural, 91.60374f, 85.63184f, 61.200928f, 0.0f, 35.41026f, 28.307625f, 0.37578195f, 0.7348159f),
+            Product(ComponentType.UsRfgRegular, 91.60374f, 85.63184f, 61.200928f, 0.0f, 35.41026f, 28.307625f, 0.37578195f, 0.7348159f),
             Toluene, LightStraightRun, Isomerate),
         new ScenarioInfo(ScenarioInfo.ScenarioId.Scenario3, ScenarioInfo.DifficultyLevel.Easy, 60.0f, 20000.0f, 341977.8f,
             Product(ComponentType.UsRegularConventional, 85.79709f, 84.38748f, 68.96681f, 0.0f, 51.678883f, 38.535515f, 0.5620725f, 1.0273552f),

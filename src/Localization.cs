@@ -103,9 +103,7 @@ public class Localization {
         idToValueMap[AttributeType.Benzene.ToString() + "_info"] = "Content of benzene in gasoline is restricted due to benzene being a carcinogen. Benzene also contributes to PAH emissions similar to other aromatics.";
 
         idToValueMap[ComponentType.UsRegularConventional.ToString()] = "US Regular Conventional";
-        // The key comes from the member name UsRfgRegural as it is spelled; the displayed text is
-        // independent of that spelling.
-        idToValueMap[ComponentType.UsRfgRegural.ToString()] = "US RFG Regular";
+        idToValueMap[ComponentType.UsRfgRegular.ToString()] = "US RFG Regular";
         idToValueMap[ComponentType.UsRfgPremium.ToString()] = "US RFG Premium";
     }
 }
