@@ -43,8 +43,7 @@ public class ColorPalette
     /// </summary>
     public static Color GetColor(int index)
     {
-        ColorId id = (ColorId)index;
-        return GetColor(id);
+        return GetColor((ColorId)index);
     }
 
     /// <summary>

@@ -283,14 +283,14 @@ public class InGameView : ViewBase
 		{
             startGame.gameObject.SetActive(true);
             tutorialButton.gameObject.SetActive(true);
-			bottomArea.gameObject.SetActive(false);
+			bottomArea.SetActive(false);
 			profitText.gameObject.SetActive(false);
 		}
 		else
 		{
             startGame.gameObject.SetActive(false);
             tutorialButton.gameObject.SetActive(false);
-			bottomArea.gameObject.SetActive(true);
+			bottomArea.SetActive(true);
 			profitText.gameObject.SetActive(true);
 		}
 	}

@@ -336,19 +336,19 @@ public class ScoreView : ViewBase
 		if (rating >= 1)
 		{
 			ratingIcons[0].SetActive(true);
-			StartCoroutine(ShowIcon(ratingIcons[0].gameObject, 0.5f, 0f, 1f));
+			StartCoroutine(ShowIcon(ratingIcons[0], 0.5f, 0f, 1f));
 		}
 
 		if (rating >= 2)
 		{
 			ratingIcons[1].SetActive(true);
-			StartCoroutine(ShowIcon(ratingIcons[1].gameObject, 0.5f, 0.5f, 1.1f));
+			StartCoroutine(ShowIcon(ratingIcons[1], 0.5f, 0.5f, 1.1f));
 		}
 
 		if (rating == 3)
 		{
 			ratingIcons[2].SetActive(true);
-			StartCoroutine(ShowIcon(ratingIcons[2].gameObject, 0.5f, 1f, 1.2f));
+			StartCoroutine(ShowIcon(ratingIcons[2], 0.5f, 1f, 1.2f));
 		}
 	}
 
@@ -441,7 +441,7 @@ public class ScoreView : ViewBase
 	/// When ownRank lies beyond the returned rows, the last row is labelled with that rank and
 	/// highlighted, so the player's place still shows.
 	/// </summary>
-	private void FillLeaderboard(ScoreEntry[] scores, float ownRank)
+	private void FillLeaderboard(ScoreEntry[] scores, int ownRank)
 	{
 		for (int i = 0; i < highscoreEntries.Count; ++i)
 			Destroy(highscoreEntries[i]);
